@@ -1,0 +1,528 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Leaderboard with weekly, monthly and all-time lists. It loads from the server on each enable,
+/// highlights rows whose device id matches this device, and scrolls through a Rigidbody with
+/// inertia.
+/// </summary>
+[System.Serializable]
+public class RankingList : MonoBehaviour
+{
+    public AudioSource soundTrack;
+    public Transform loader;
+
+    public GameObject menuScreen;
+    public GameObject game;
+
+    public GameObject numberPrefab;
+    public GameObject namePrefab;
+    public GameObject scorePrefab;
+
+    public GameObject[] listArray;
+    public Transform selectedList;
+
+    public GameObject allTimeNumbers;
+    public GameObject allTimeNames;
+    public GameObject allTimeScores;
+
+    public GameObject monthNumbers;
+    public GameObject monthNames;
+    public GameObject monthScores;
+
+    public GameObject weekNumbers;
+    public GameObject weekNames;
+    public GameObject weekScores;
+
+    public int ListSize;
+    public float hideListPosX;
+
+    public float FirstLinePos;
+    public float TextSpaceY;
+    public float NameSpaceX;
+    public float ScoreSpaceX;
+
+    public float LimiteMaxY;
+    public float LimiteMinY;
+
+    public float boosterVelocity;
+    public float animationVelocity;
+
+    public GameObject errorMsg;
+
+    public Transform nameMask;
+
+    private TextMesh[] allTimeNumber;
+    private TextMesh[] allTimeName;
+    private TextMesh[] allTimeScore;
+
+    private TextMesh[] monthNumber;
+    private TextMesh[] monthName;
+    private TextMesh[] monthScore;
+
+    private TextMesh[] weekNumber;
+    private TextMesh[] weekName;
+    private TextMesh[] weekScore;
+
+    private string myDeviceID;
+    private string deviceID;
+
+    private Ray ray;
+    private RaycastHit hit;
+
+    private Vector3 listVelocity = new Vector3();
+
+    private float strHitPoint;
+
+    private bool changeList;
+    private bool enterAnotherList;
+    private bool listDontMove = false;
+
+    private Transform listToChange;
+
+    private float iniPos;
+
+    private bool loaded;
+
+    public virtual void OnEnable()
+    {
+        // The coroutine runs up to the request yield immediately. The parsing step needs the
+        // TextMesh arrays that Start builds.
+        StartCoroutine(InputNames());
+        errorMsg.SetActive(false);
+    }
+
+    // INPUTANDO OS VALORES
+    public virtual IEnumerator InputNames()
+    {
+        // While loading, the board is parked at local x = 100. After a successful load it goes
+        // back to iniPos. On error it stays at x = 100.
+        int m_newPos = (100);
+        transform.localPosition = new Vector3(m_newPos,
+            transform.localPosition.y, transform.localPosition.z);
+
+        loaded = false;
+
+        loader.gameObject.SetActive(true);
+
+        WWWForm form = new WWWForm();
+
+        form.AddField("action", "getRanking");
+
+        WWW web = new WWW("http://www.studio.example/projects/reidabola/rankingNew.php", form);
+
+        yield return web;
+
+        if (!string.IsNullOrEmpty(web.error))
+        {
+            loader.gameObject.SetActive(false);
+            errorMsg.SetActive(true);
+        }
+        else
+        {
+            loaded = true;
+
+            loader.gameObject.SetActive(false);
+
+            float m_newPos_0 = (iniPos);
+            transform.localPosition = new Vector3(m_newPos_0,
+                transform.localPosition.y, transform.localPosition.z);
+
+            // The response is expected to hold at least three "####" sections, in the order week,
+            // month, all-time. Fewer sections throw on indexing.
+            string[] roomNames = web.text.Split(new string[] { "####" }, System.StringSplitOptions.RemoveEmptyEntries);
+
+            // Players are separated by "||||". Each player is "name----score----deviceID".
+            string[] weekPlayers = roomNames[0].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] monthPlayers = roomNames[1].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] allTimePlayers = roomNames[2].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
+
+            LoopInputNames(allTimePlayers, allTimeName, allTimeScore);
+            LoopInputNames(monthPlayers, monthName, monthScore);
+            LoopInputNames(weekPlayers, weekName, weekScore);
+        }
+    }
+
+    public virtual void LoopInputNames(string[] player, TextMesh[] slotName, TextMesh[] slotScore)
+    {
+        // Only ListSize slots are filled. Extra players are ignored, and slots without a player
+        // are blanked.
+        for (int i = 0; i < slotName.Length; i++)
+        {
+            if (i < ((int) player.Length))
+            {
+                // RemoveEmptyEntries drops empty fields, so an empty name shifts score into the
+                // name slot and the device id into the score slot. Fewer than three fields throws.
+                string[] currPlayer = player[i].Split(new string[] { "----" }, System.StringSplitOptions.RemoveEmptyEntries);
+
+                slotName[i].text = currPlayer[0];
+                slotScore[i].text = currPlayer[1];
+
+                deviceID = currPlayer[2];
+
+                // Each matching row gets a new mask under its maskPos child on every load. The
+                // prefab needs a child named maskPos.
+                if (deviceID == myDeviceID)
+                {
+                    slotName[i].renderer.material.color = Color.yellow;
+
+                    Transform currPos = slotName[i].transform.Find("maskPos");
+
+                    var currMask = (Transform) Instantiate(nameMask,
+                    currPos.position, currPos.rotation);
+
+                    currMask.transform.parent = currPos;
+
+                    float m_newPos_1 = (1);
+                    currMask.transform.localScale = new Vector3(
+                        currMask.transform.localScale.x, currMask.transform.localScale.y, m_newPos_1);
+                }
+            }
+            else
+            {
+                slotName[i].text = string.Empty;
+                slotScore[i].text = string.Empty;
+            }
+        }
+    }
+
+    // Use this for initialization
+    public virtual void Awake()
+    {
+        // Captured in Awake, before Start and InputNames move the board to x = 100, so iniPos is
+        // the placed position.
+        iniPos = transform.localPosition.x;
+    }
+
+    public virtual void Start()
+    {
+        // Keeps the board off to the side until the first load finishes.
+        int m_newPos = (100);
+        transform.localPosition = new Vector3(m_newPos,
+            transform.localPosition.y, transform.localPosition.z);
+
+        listDontMove = false;
+        enterAnotherList = false;
+        changeList = false;
+
+        // PEGANDO O DEVICE ID
+        myDeviceID = SystemInfo.deviceUniqueIdentifier;
+
+        // POPULANDO COM SCORES VAZIOS
+        this.allTimeNumber = new TextMesh[this.ListSize];
+        this.allTimeName = new TextMesh[this.ListSize];
+        this.allTimeScore = new TextMesh[this.ListSize];
+
+        this.monthNumber = new TextMesh[this.ListSize];
+        this.monthName = new TextMesh[this.ListSize];
+        this.monthScore = new TextMesh[this.ListSize];
+
+        this.weekNumber = new TextMesh[this.ListSize];
+        this.weekName = new TextMesh[this.ListSize];
+        this.weekScore = new TextMesh[this.ListSize];
+
+        // INICIALIZANDO OS VALORES
+        for (int i = 0; i < this.ListSize; i++)
+        {
+            // ALLTIME
+
+            // NUMERO
+            GameObject numberGO = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
+            // Rows are spawned at the current FirstLinePos, which drops by TextSpaceY each pass.
+            // For example, FirstLinePos 2 with TextSpaceY 0.5 gives rows at 2, 1.5 and 1.
+            numberGO.transform.parent = allTimeNumbers.transform; 
+            numberGO.transform.localPosition = new Vector3(0, FirstLinePos, 0);
+            this.allTimeNumber[i] = (TextMesh)numberGO.GetComponent("TextMesh");
+            // The rank shown is the 1-based slot index, not a value from the server.
+            this.allTimeNumber[i].text = "" + (i + 1);
+
+            // NOME
+            GameObject nameGO = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
+            nameGO.transform.parent = allTimeNames.transform;
+            nameGO.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
+            this.allTimeName[i] = (TextMesh)nameGO.GetComponent("TextMesh");
+
+            // SCORE
+            GameObject scoreGO = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
+            scoreGO.transform.parent = allTimeScores.transform;
+            scoreGO.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
+            this.allTimeScore[i] = (TextMesh)scoreGO.GetComponent("TextMesh");
+
+            // MONTHLY
+
+            // NUMERO
+            GameObject numberGO_0 = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
+            numberGO_0.transform.parent = monthNumbers.transform;
+            numberGO_0.transform.localPosition = new Vector3(0, FirstLinePos, 0);
+            this.monthNumber[i] = (TextMesh)numberGO_0.GetComponent("TextMesh");
+            this.monthNumber[i].text = "" + (i + 1);
+
+            // NOME
+            GameObject nameGO_0 = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
+            nameGO_0.transform.parent = monthNames.transform;
+            nameGO_0.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
+            this.monthName[i] = (TextMesh)nameGO_0.GetComponent("TextMesh");
+
+            // SCORE
+            GameObject scoreGO_0 = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
+            scoreGO_0.transform.parent = monthScores.transform;
+            scoreGO_0.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
+            this.monthScore[i] = (TextMesh)scoreGO_0.GetComponent("TextMesh");
+
+            // WEEKLY
+
+            // NUMERO
+            GameObject numberGO_1 = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
+            numberGO_1.transform.parent = weekNumbers.transform;
+            numberGO_1.transform.localPosition = new Vector3(0, FirstLinePos, 0);
+            this.weekNumber[i] = (TextMesh)numberGO_1.GetComponent("TextMesh");
+            this.weekNumber[i].text = "" + (i + 1);
+
+            // NOME
+            GameObject nameGO_1 = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
+            nameGO_1.transform.parent = weekNames.transform;
+            nameGO_1.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
+            this.weekName[i] = (TextMesh)nameGO_1.GetComponent("TextMesh");
+
+            // SCORE
+            GameObject scoreGO_1 = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
+            scoreGO_1.transform.parent = weekScores.transform;
+            scoreGO_1.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
+            this.weekScore[i] = (TextMesh)scoreGO_1.GetComponent("TextMesh");
+
+            // This changes the serialized field itself, so the layout is built only once per
+            // Start.
+            FirstLinePos = FirstLinePos - this.TextSpaceY;
+        }
+
+        // Lists are matched by name. The names in listArray must equal the tab names "AllTime",
+        // "Month" and "Week" for switching to work.
+        foreach (GameObject list in listArray)
+        {
+            if (list.transform.name != selectedList.name)
+            {
+                float m_newPos_0 = (hideListPosX);
+                list.transform.localPosition = new Vector3(m_newPos_0,
+                    list.transform.localPosition.y, list.transform.localPosition.z);
+            }
+        }
+    }
+
+    public virtual void Update()
+    {
+        // Escape does the same as the Back button.
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            // TOCANDO O SOM
+            soundTrack.Play();
+
+            menuScreen.SetActive(true);
+            game.SetActive(true);
+
+            transform.parent.gameObject.SetActive(false);
+        }
+
+        // CASO O PLAYER TENHA MUDADO A LISTA
+        if (changeList)
+        {
+            // The switch happens in two phases. First the old list slides to hideListPosX, then
+            // the new selected list slides to x = 0.
+            if (!enterAnotherList)
+            {
+                Vector3 endPos = (new Vector3(hideListPosX,
+                    listToChange.localPosition.y, listToChange.localPosition.z));
+
+                listToChange.localPosition = Vector3.Lerp(listToChange.localPosition,
+                    endPos, Time.deltaTime * animationVelocity);
+
+                // Lerp never reaches its target, so the slide stops within 0.5 of it. This assumes
+                // hideListPosX lies on the positive side.
+                if (listToChange.localPosition.x > (hideListPosX - 0.5f))
+                {
+                    // This also zeroes y and z of the hidden list.
+                    listToChange.localPosition = (new Vector3(hideListPosX, 0, 0));
+
+                    float m_newPos_0 = (0);
+                    // Scrolls the board back to the top before the new list enters.
+                    transform.position = new Vector3(transform.position.x,
+                        m_newPos_0, transform.position.z);
+
+                    enterAnotherList = true;
+                }
+            }
+
+            if (enterAnotherList)
+            {
+                selectedList.localPosition = Vector3.Lerp(selectedList.localPosition,
+                    Vector3.zero, Time.deltaTime * animationVelocity);
+
+                // Assumes the entering list comes from positive x, as set up by the hiding step in
+                // Start.
+                if (selectedList.localPosition.x < 0.1f)
+                {
+                    float m_newPos_1 = (0);
+                    selectedList.localPosition = new Vector3(m_newPos_1,
+                        selectedList.localPosition.y, selectedList.localPosition.z);
+
+                    enterAnotherList = false;
+                    changeList = false;
+                    listDontMove = false;
+                }
+            }
+        }
+
+        // DEV FUNCTION
+        if (Input.GetKeyDown("t"))
+        {
+            // The "t" key reloads the rankings.
+            StartCoroutine(InputNames());
+        }
+
+        // CASO ESTEJA PRESSIONANDO O BOTAO
+        if (Input.GetButtonDown("Fire1"))
+        {
+            // A new press stops any inertia left from the last drag.
+            GetComponent<Rigidbody>().velocity = Vector3.zero;
+            listVelocity = Vector3.zero;
+
+            ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+
+            // DETECTANDO ALVO
+            if (Physics.Raycast(ray, out hit))
+            {
+                // CLICOU NA LISTA
+                if (hit.transform.name == "RankingList")
+                {
+                    // Anchor for the drag. Each frame, the board moves by the change in hit y.
+                    this.strHitPoint = hit.point.y;
+                }
+
+                // CLICOU NA BARRINHA
+                else if ((hit.transform.name == "AllTime") ||
+                          (hit.transform.name == "Month") ||
+                          (hit.transform.name == "Week"))
+                {
+                    // CASO NÃO ESTEJA MEXENDO NA LISTA
+                    if (hit.transform.name != selectedList.name)
+                    {
+                        // Blocks scrolling until the list switch finishes, where it is cleared
+                        // again.
+                        listDontMove = true;
+
+                        // CASO NÃO ESTEJE MEXENDO NA LISTA
+                        if (!changeList)
+                        {
+                            foreach (GameObject list in listArray)
+                            {
+                                // MUDANDO A SELECTED LIST
+                                if (list.transform.name == hit.transform.name)
+                                {
+                                    this.listToChange = this.selectedList;
+                                    this.selectedList = list.transform;
+
+                                    this.changeList = true;
+                                }
+                            }
+                        }
+                    }
+                }
+                // CLICOU NO BOTÃO DE VOLTAR
+                else if (hit.transform.name == "Back")
+                {
+                    // TOCANDO O SOM
+                    soundTrack.Play();
+
+                    menuScreen.SetActive(true);
+                    game.SetActive(true);
+
+                    transform.parent.gameObject.SetActive(false);
+                }
+            }
+        }
+
+        if (Input.GetButtonUp("Fire1"))
+        {
+            this.strHitPoint = 0;
+        }
+
+        // MECHENDO NA LISTA
+        if (Input.GetButton("Fire1") && !listDontMove)
+        {
+            ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+
+            // DETECTANDO ALVO
+            if (Physics.Raycast(ray, out hit))
+            {
+                // The board follows the finger directly. The same delta, scaled by
+                // boosterVelocity, builds up velocity for the fling.
+                if (this.strHitPoint != hit.point.y &&
+                    hit.transform.name == "RankingList")
+                {
+                    float m_newPos_2 = (transform.position.y + (hit.point.y - strHitPoint));
+                    transform.position = new Vector3(transform.position.x,
+                        m_newPos_2, transform.position.z);
+
+                    this.listVelocity.y = this.listVelocity.y + (hit.point.y - strHitPoint)
+                        * boosterVelocity;
+                }
+            }
+
+            // If the raycast missed, this keeps the previous hit's y.
+            this.strHitPoint = hit.point.y;
+
+            // While the finger is held, velocity decays by 30 per second. Within ±1 it snaps to
+            // zero.
+            if (this.listVelocity.y > 1)
+            {
+                this.listVelocity.y = this.listVelocity.y - (30 * Time.deltaTime);
+            }
+            else if (this.listVelocity.y < -1)
+            {
+                this.listVelocity.y = this.listVelocity.y + (30 * Time.deltaTime);
+            }
+            else
+            {
+                this.listVelocity = Vector3.zero;
+            }
+        }
+
+        if (!Input.GetButton("Fire1"))
+        {
+            // After release, velocity decays by only 15 per second. For example, 10 drops to 2.5
+            // after 0.5 s, and once within ±1 it becomes 0.
+            if (this.listVelocity.y > 1)
+            {
+                this.listVelocity.y = this.listVelocity.y - (15 * Time.deltaTime);
+            }
+            else if (this.listVelocity.y < -1)
+            {
+                this.listVelocity.y = this.listVelocity.y + (15 * Time.deltaTime);
+            }
+            else
+            {
+                this.listVelocity = Vector3.zero;
+            }
+
+            // The Rigidbody is driven only while released. While held, the drag moves the
+            // transform directly.
+            GetComponent<Rigidbody>().velocity = this.listVelocity;
+        }
+
+        // LIMITANDO
+        if ((transform.position.y < this.LimiteMinY) &&
+             (GetComponent<Collider>().enabled == true))
+        {
+            float m_newPos_3 = (this.LimiteMinY);
+            transform.position = new Vector3(transform.position.x,
+                m_newPos_3, transform.position.z);
+        }
+
+        if ((transform.position.y > this.LimiteMaxY) &&
+             (GetComponent<Collider>().enabled == true))
+        {
+            float m_newPos_4 = (this.LimiteMaxY);
+            transform.position = new Vector3(transform.position.x,
+                m_newPos_4, transform.position.z);
+        }
+    }
+}

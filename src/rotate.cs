@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class rotate: MonoBehaviour{
+	
+	public rotate () 
+	{
+	}
+	
+	public virtual void Start () 
+	{
+	}
+	
+	public virtual void Update () 
+	{
+		// Spins around the object's own forward axis at 100 degrees per second.
+		transform.Rotate(-transform.forward*Time.deltaTime*100);
+	}
+	
+	public virtual void Main () 
+	{
+	}
+}
