@@ -477,6 +477,7 @@ public class TouchScript : MonoBehaviour
 		print("MENU");
 		autoPlay = true;
 		menuScreen.SetActive(true);
+		optionsScreen.SetActive(false);
 		lookTarget.localPosition = new Vector3(0.5f, 0.96f, 2.14f);
 		centerTarget.localPosition = new Vector3(0.5f, 1f, 0.25f);
 		if ( !newGame )
@@ -1635,6 +1636,10 @@ public class TouchScript : MonoBehaviour
 
 	public virtual void ZeraTudo()
 	{
+		PlayerPrefs.DeleteAll();
+		userName = String.Empty;
+		bestScore = 0;
+		tutScr.ReadPrefs();
 	}
 
 	public virtual void MoreAA()

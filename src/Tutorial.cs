@@ -647,6 +647,7 @@ public class Tutorial : MonoBehaviour{
 	
 	public virtual void JumpToGame () {
 		fadeObj.SetActive(true);
+		ExitTutorial();
 	}
 	
 	public virtual void DisableGame () {
