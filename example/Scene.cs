@@ -142,6 +142,7 @@ public static class Scene
 		partObj.AddComponent<SimpleRotate>();
 
 		GameObject scoreTxt = Img("scoreTxt", game, 0, 0, 0);
+		scoreTxt.AddComponent<EasyFontTextMesh>();
 		Img("_ScoreValue", scoreTxt, 1, -0.4f, 0).AddComponent<EasyFontTextMesh>();
 		var points = scoreTxt.AddComponent<ScoreAdd>();
 		Transform txtBonus = Point("txtBonus", game, 0, 0, 0);
