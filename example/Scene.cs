@@ -172,6 +172,11 @@ public static class Scene
 		GameObject nameScreen = Img("nameScreen", game, 0, 1.5f, -9.3f);
 		Button("btConfirm", nameScreen, 0, -0.5f, -0.1f);
 
+		// The game's script updates after the score's (ScoreAdd.Start runs first) and before the tutorial's.
+		GameObject main = Obj("Main", game, 0, 0, 0);
+		main.AddComponent<AudioSource>();
+		var ts = main.AddComponent<TouchScript>();
+
 		GameObject optionsScreen = Obj("optionsScreen", game, 0, 1.5f, -8.8f);
 		var options = optionsScreen.AddComponent<Options>();
 		Img("Bkg", optionsScreen, 0, 0, 0.05f, null, 10, 6);
@@ -228,10 +233,6 @@ public static class Scene
 		GameObject adMob = Obj("AdMob", game, 0, 0, 0);
 		var adMobAndroid = adMob.AddComponent<AdvertisementHandler>();
 		adMob.SetActive(false);
-
-		GameObject main = Obj("Main", game, 0, 0, 0);
-		main.AddComponent<AudioSource>();
-		var ts = main.AddComponent<TouchScript>();
 
 		// The ranking screen lies outside the game's root, which it hides while it shows.
 		GameObject ranking = Obj("ranking", null, 0, 1.5f, -8.8f);

@@ -15,7 +15,7 @@ namespace UnityEngine
 		public virtual string name { get => ownName; set => ownName = value; }
 
 		// A destroyed or missing object tests false, as in Unity.
-		public static implicit operator bool(Object o) => o is not null && !o.destroyed;
+		public static implicit operator bool(Object o) => o is not null && !o.destroyed && (o is not Component c || !c.gameObject.destroyed);
 
 		// A deep copy of the object's hierarchy; references inside it point to the copies.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
