@@ -50,6 +50,7 @@ public abstract class GameTest
 		Host.Tap(200, 240);
 		Hold(y);
 		Host.Wait(1);
+		ball.rigidbody.velocity = Vector3.zero;
 	}
 
 	protected void Hold(float y, float x = -0.12f)
