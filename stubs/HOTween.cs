@@ -1,5 +1,5 @@
-// Stand-in for HOTween (Holoville.HOTween), the tweening library: To moves a Vector3 property of its
-// target to the given value over the duration, frame by frame on the engine's time; a Yoyo loop
+// Stand-in for HOTween (Holoville.HOTween), the tweening library: To moves a Vector3 member of its
+// target (here a field, as the engine stand-in's localScale is) to the given value over the duration, frame by frame on the engine's time; a Yoyo loop
 // comes back again. Own plain code written from the scripts' calls.
 using System.Collections.Generic;
 using System.Reflection;
@@ -36,12 +36,10 @@ namespace Holoville.HOTween
 		public static void To(object target, float duration, TweenParms parms)
 		{
 			if (!updater) updater = new GameObject("HOTween").AddComponent<TweenUpdater>();
-			PropertyInfo property = target.GetType().GetProperty(parms.property);
 			FieldInfo field = target.GetType().GetField(parms.property);
 			updater.tweens.Add(new Tween
 			{
-				target = target, property = property, field = field, duration = duration, loops = parms.loops, to = parms.to,
-				from = (Vector3)(property != null ? property.GetValue(target) : field.GetValue(target))
+				target = target, field = field, duration = duration, loops = parms.loops, to = parms.to, from = (Vector3)field.GetValue(target)
 			});
 		}
 	}
@@ -49,7 +47,6 @@ namespace Holoville.HOTween
 	class Tween
 	{
 		public object target;
-		public PropertyInfo property;
 		public FieldInfo field;
 		public Vector3 from, to;
 		public float duration, elapsed;
@@ -62,9 +59,7 @@ namespace Holoville.HOTween
 			int loop = (int)(elapsed / duration);
 			float t = loop >= loops ? 1 : elapsed / duration - loop;
 			if (loop >= loops) loop = loops - 1;
-			Vector3 value = Vector3.Lerp(from, to, loop % 2 == 1 ? 1 - t : t);
-			if (property != null) property.SetValue(target, value);
-			else field.SetValue(target, value);
+			field.SetValue(target, Vector3.Lerp(from, to, loop % 2 == 1 ? 1 - t : t));
 			return elapsed < duration * loops;
 		}
 	}

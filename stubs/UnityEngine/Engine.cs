@@ -118,7 +118,7 @@ namespace UnityEngine
 		}
 
 		// Calls the named method if the script has it; one that returns IEnumerator starts as a coroutine.
-		public static void Call(MonoBehaviour m, string name, params object[] args)
+		internal static void Call(MonoBehaviour m, string name, params object[] args)
 		{
 			var key = (m.GetType(), name, args.Length);
 			if (!methods.TryGetValue(key, out MethodInfo mi))

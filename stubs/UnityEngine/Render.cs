@@ -68,7 +68,6 @@ namespace UnityEngine
 		public bool stabilizeFeet;
 		// Set by the host: the methods that entering a state calls on this object, by state name.
 		public Dictionary<string, string[]> clipEvents = new Dictionary<string, string[]>();
-		public string state;
 		Dictionary<string, int> ints = new Dictionary<string, int>();
 		Dictionary<int, float> weights = new Dictionary<int, float>();
 
@@ -79,7 +78,6 @@ namespace UnityEngine
 
 		public void Play(string stateName, int layer)
 		{
-			state = stateName;
 			if (clipEvents.TryGetValue(stateName, out string[] names))
 				foreach (string method in names)
 					foreach (MonoBehaviour m in gameObject.components.FindAll(c => c is MonoBehaviour))
