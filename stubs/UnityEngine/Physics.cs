@@ -22,7 +22,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public new bool enabled = true;
 		public bool isTrigger;
 		// The box's size before the object's world scale, as a BoxCollider's.
 		public Vector3 size = Vector3.one;

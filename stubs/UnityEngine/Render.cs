@@ -21,7 +21,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public new bool enabled = true;
 		public Material material = new Material();
 	}
 
