@@ -48,17 +48,10 @@ public abstract class GameTest
 		Host.Tap("btPlay");
 		Host.Wait(0.2f);
 		Host.Tap(200, 240);
-		Hold(y);
+		ball.rigidbody.isKinematic = true;
+		ball.position = new Vector3(-0.12f, y, 0);
 		Host.Wait(1);
 		ball.rigidbody.velocity = Vector3.zero;
-	}
-
-	protected void Hold(float y, float x = -0.12f)
-	{
-		ball.rigidbody.isKinematic = true;
-		ball.rigidbody.velocity = Vector3.zero;
-		ball.position = new Vector3(x, y, 0);
-		Engine.Frame();
 	}
 
 	// Runs frames until the ball falls below the height, then taps there.
