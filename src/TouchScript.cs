@@ -1639,6 +1639,7 @@ public class TouchScript : MonoBehaviour
 		PlayerPrefs.DeleteAll();
 		userName = String.Empty;
 		bestScore = 0;
+		tutScr.isPractice = false;
 		tutScr.ReadPrefs();
 	}
 

@@ -253,10 +253,15 @@ public class JobTests : GameTest
 	public void Reset_ClearsNameAndBest_NextGameStartsTheTutorial()
 	{
 		Start("Ana", 9);
+		Host.Tap("btPractice");
+		Host.Tap("btExit");
 		Host.Tap("btZera");
 		Assert.Equal(("", 0), (PlayerPrefs.GetString("userName"), PlayerPrefs.GetInt("myBestScore")));
 		Host.Tap("btPlay");
 		Assert.Contains("Game/tutorial/endTutorialBkg [startENG]", Screen);
+		Host.Tap("blankBkg");
+		Host.Wait(1.2f);
+		Assert.Contains("Game/tutorial/tapL/txt \"TAP\"", Screen);
 	}
 
 	[Fact]
