@@ -128,9 +128,9 @@ public class RankingList : MonoBehaviour
             transform.localPosition = new Vector3(m_newPos_0,
                 transform.localPosition.y, transform.localPosition.z);
 
-            // The response is expected to hold at least three "####" sections, in the order week,
-            // month, all-time. Fewer sections throw on indexing.
-            string[] roomNames = web.text.Split(new string[] { "####" }, System.StringSplitOptions.RemoveEmptyEntries);
+            // The response is expected to hold three "####" sections, in the order week, month,
+            // all-time. An empty section keeps its place and blanks its list.
+            string[] roomNames = web.text.Split(new string[] { "####" }, System.StringSplitOptions.None);
 
             // Players are separated by "||||". Each player is "name----score----deviceID".
             string[] weekPlayers = roomNames[0].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
@@ -149,19 +149,26 @@ public class RankingList : MonoBehaviour
         // are blanked.
         for (int i = 0; i < slotName.Length; i++)
         {
+            // Each load starts the row plain: the name's own colour and no mask from an earlier
+            // load.
+            slotName[i].renderer.material.color = namePrefab.renderer.sharedMaterial.color;
+            Transform oldMasks = slotName[i].transform.Find("maskPos");
+            for (int m = oldMasks.childCount - 1; m >= 0; m--)
+                Destroy(oldMasks.GetChild(m).gameObject);
+
             if (i < ((int) player.Length))
             {
-                // RemoveEmptyEntries drops empty fields, so an empty name shifts score into the
-                // name slot and the device id into the score slot. Fewer than three fields throws.
-                string[] currPlayer = player[i].Split(new string[] { "----" }, System.StringSplitOptions.RemoveEmptyEntries);
+                // Empty fields keep their places, so an empty name or device id stays in its slot.
+                // Fewer than three fields throws.
+                string[] currPlayer = player[i].Split(new string[] { "----" }, System.StringSplitOptions.None);
 
                 slotName[i].text = currPlayer[0];
                 slotScore[i].text = currPlayer[1];
 
                 deviceID = currPlayer[2];
 
-                // Each matching row gets a new mask under its maskPos child on every load. The
-                // prefab needs a child named maskPos.
+                // A matching row gets a mask under its maskPos child. The prefab needs a child named
+                // maskPos.
                 if (deviceID == myDeviceID)
                 {
                     slotName[i].renderer.material.color = Color.yellow;

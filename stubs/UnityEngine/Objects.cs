@@ -35,6 +35,15 @@ namespace UnityEngine
 			return map[original];
 		}
 
+		// Takes the object out of the scene at once; Unity waits for the frame's end.
+		public static void Destroy(Object o)
+		{
+			var go = (GameObject)o;
+			go.destroyed = true;
+			go.transform.SetParent(null, false);
+			Engine.objects.Remove(go);
+		}
+
 		static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> map)
 		{
 			var go = new GameObject(source.name) { active = source.active };

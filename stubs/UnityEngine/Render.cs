@@ -22,6 +22,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material material = new Material();
+		public Material sharedMaterial => material;
 	}
 
 	public class TextMesh : Component
