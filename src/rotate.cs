@@ -16,7 +16,7 @@ public class rotate: MonoBehaviour{
 	public virtual void Update () 
 	{
 		// Spins around the object's own forward axis at 100 degrees per second.
-		transform.Rotate(-transform.forward*Time.deltaTime*100);
+		transform.Rotate(-Vector3.forward*Time.deltaTime*100);
 	}
 	
 	public virtual void Main () 

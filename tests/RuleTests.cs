@@ -196,4 +196,18 @@ public class RuleTests : GameTest
 		Assert.Equal((true, swipe, 0.1f), (side == "tapL" ? tut.tapL.activeSelf : tut.tapR.activeSelf, tut.touchImg.activeSelf, Time.timeScale));
 		Assert.Contains("Game/tutorial/" + side + "/txt \"" + text + "\"", Screen);
 	}
+
+	// rotate: the ranking's loader spins about its own forward axis, however it is placed.
+	[Fact]
+	public void Rotate_SpinsAboutItsOwnForwardAxis()
+	{
+		Start();
+		Transform loader = ts.ranking.transform.Find("loader");
+		loader.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
+		Vector3 forward = loader.forward;
+		for (int i = 0; i < 30; i++)
+			loader.GetComponent<rotate>().Update();
+		Assert.True(Vector3.Dot(forward, loader.forward) > 0.999f);
+		Assert.NotEqual(Quaternion.Euler(new Vector3(0, 90, 0)), loader.localRotation);
+	}
 }
