@@ -211,6 +211,8 @@ public class Tutorial : MonoBehaviour{
 		sequenceHits=0;
 		canStart=false;
 		canMove=true;
+		// A freeze check stopped by a deactivation during its wait starts again.
+		ckFreeze=false;
 	}
 	
 	public virtual void Awake () 
@@ -289,9 +291,9 @@ public class Tutorial : MonoBehaviour{
 					else if(endTutorialBkg.activeSelf && totalHits==0 && touchScr.bestScore==0)
 						StartCoroutine(StartTutorial());
 				}
-				// Any hit object other than the background, including btExit, also goes through
-				// NewMove, which returns to the menu again.
-				if(hitName!=string.Empty && hitName!="blankBkg"){
+				// Any hit object other than the background and btExit (which returns to the menu
+				// above) goes through NewMove, which returns to the menu.
+				if(hitName!=string.Empty && hitName!="blankBkg" && hitName!="btExit"){
 					NewMove(newMoves);
 					movesMenu.SetActive(false);
 				}
@@ -549,10 +551,12 @@ public class Tutorial : MonoBehaviour{
 			}
 			else{ 
 				print("newmovelist>"+newMoveList);
-				// This branch assumes newMoveList holds at least two items. It is never assigned
-				// in this class.
-				newMoveList.RemoveAt(0);
-				newMoveList.RemoveAt(newMoveList.length-1);
+				// newMoveList is never assigned in this class; when it is, it must hold at least
+				// two items.
+				if(newMoveList!=null){
+					newMoveList.RemoveAt(0);
+					newMoveList.RemoveAt(newMoveList.length-1);
+				}
 				touchScr.RestartGame();
 				JumpToGame();
 			}
