@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -122,8 +123,6 @@ public class JobTests : GameTest
 	public void Ranking_ListsThreePeriodsMarksThisDeviceSlidesAndReturns()
 	{
 		string me = SystemInfo.deviceUniqueIdentifier;
-		server.scores.Add(new RankingServer.Score("Bob", 40, "other", DateTime.UtcNow));
-		server.scores.Add(new RankingServer.Score("Ana", 30, me, DateTime.UtcNow));
 		server.scores.Add(new RankingServer.Score("Old", 90, "other", DateTime.UtcNow.AddDays(-10)));
 		Start("Ana", 30);
 		Host.Tap("btRanking");
@@ -131,6 +130,12 @@ public class JobTests : GameTest
 		Assert.Equal(100, ts.rankScr.transform.localPosition.x);
 		Host.Wait(0.1f);
 		Assert.Equal(0, ts.rankScr.transform.localPosition.x);
+		Assert.Equal(("", "Old", "Old"), (Column(ts, "Week", "Names")[0], Column(ts, "Month", "Names")[0], Column(ts, "AllTime", "Names")[0]));
+
+		server.scores.Add(new RankingServer.Score("Bob", 40, "other", DateTime.UtcNow));
+		server.scores.Add(new RankingServer.Score("Ana", 30, me, DateTime.UtcNow));
+		Host.Key("t");
+		Host.Wait(0.1f);
 		Assert.Equal(new[] { "Old", "Bob", "Ana", "" }, Column(ts, "AllTime", "Names").Take(4));
 		Assert.Equal(new[] { "90", "40", "30", "" }, Column(ts, "AllTime", "Scores").Take(4));
 		Assert.Equal(new[] { "1", "2", "3" }, Column(ts, "Month", "Numbers").Take(3));
@@ -156,6 +161,8 @@ public class JobTests : GameTest
 		Host.Key("t");
 		Host.Wait(0.1f);
 		Assert.Equal("Cid", Column(ts, "Week", "Names")[0]);
+		Transform bobRow = anaRow, anaNow = ts.rankScr.transform.Find("AllTime").Find("Names").GetChild(3);
+		Assert.Equal((Color.white, 0, Color.yellow, 1), (bobRow.renderer.material.color, bobRow.Find("maskPos").childCount, anaNow.renderer.material.color, anaNow.Find("maskPos").childCount));
 		Host.Tap("Back");
 		Assert.Contains("Game/menuScreen/content", Screen);
 		Assert.DoesNotContain("ranking/", Screen);
@@ -227,7 +234,12 @@ public class JobTests : GameTest
 		Host.Tap("btPractice");
 		Assert.Contains("Game/tutorial/instrTxt \"YOU CAN PRACTICE THE MOVES FREELY\"", Screen);
 		Assert.Contains("Game/tutorial/moveName \"TAP HERE TO BACK\"", Screen);
+		var log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
 		Host.Tap("btExit");
+		Console.SetOut(console);
+		Assert.Single(log.ToString().Split('\n'), line => line.Trim() == "MENU");
 		Assert.Contains("Game/menuScreen/content", Screen);
 		Assert.DoesNotContain("Game/tutorial", Screen);
 		Assert.False(Engine.quit);
