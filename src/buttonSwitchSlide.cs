@@ -183,6 +183,12 @@ public class buttonSwitchSlide : MonoBehaviour
                         Desactive();
                     }
                 }
+                // Released off the switch: the knob goes back to where the press found it.
+                else
+                {
+                    Switch.localPosition = (new Vector3(startButtonX,
+                        Switch.localPosition.y, Switch.localPosition.z));
+                }
             }
         }
     }
