@@ -1538,8 +1538,8 @@ public class TouchScript : MonoBehaviour
 		yield return ( new WaitForSeconds( 2f ) );
 		camScr.changeTarget("Center");
 		yield return ( new WaitForSeconds( 2f ) );
-		// Restores the speed cap after a big kick to 4, not the starting value of 5.
-		maxForce = 4f;
+		// Restores the starting speed cap of 5 after a big kick.
+		maxForce = 5f;
 		faceAnim.Do("normal");
 	}
 
