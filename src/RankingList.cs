@@ -97,8 +97,7 @@ public class RankingList : MonoBehaviour
     {
         // While loading, the board is parked at local x = 100. After a successful load it goes
         // back to iniPos. On error it stays at x = 100.
-        int m_newPos = (100);
-        transform.localPosition = new Vector3(m_newPos,
+        transform.localPosition = new Vector3(100,
             transform.localPosition.y, transform.localPosition.z);
 
         loaded = false;
@@ -124,8 +123,7 @@ public class RankingList : MonoBehaviour
 
             loader.gameObject.SetActive(false);
 
-            float m_newPos_0 = (iniPos);
-            transform.localPosition = new Vector3(m_newPos_0,
+            transform.localPosition = new Vector3(iniPos,
                 transform.localPosition.y, transform.localPosition.z);
 
             // The response is expected to hold three "####" sections, in the order week, month,
@@ -180,9 +178,8 @@ public class RankingList : MonoBehaviour
 
                     currMask.transform.parent = currPos;
 
-                    float m_newPos_1 = (1);
                     currMask.transform.localScale = new Vector3(
-                        currMask.transform.localScale.x, currMask.transform.localScale.y, m_newPos_1);
+                        currMask.transform.localScale.x, currMask.transform.localScale.y, 1);
                 }
             }
             else
@@ -204,8 +201,7 @@ public class RankingList : MonoBehaviour
     public virtual void Start()
     {
         // Keeps the board off to the side until the first load finishes.
-        int m_newPos = (100);
-        transform.localPosition = new Vector3(m_newPos,
+        transform.localPosition = new Vector3(100,
             transform.localPosition.y, transform.localPosition.z);
 
         listDontMove = false;
@@ -308,8 +304,7 @@ public class RankingList : MonoBehaviour
         {
             if (list.transform.name != selectedList.name)
             {
-                float m_newPos_0 = (hideListPosX);
-                list.transform.localPosition = new Vector3(m_newPos_0,
+                list.transform.localPosition = new Vector3(hideListPosX,
                     list.transform.localPosition.y, list.transform.localPosition.z);
             }
         }
@@ -349,10 +344,9 @@ public class RankingList : MonoBehaviour
                     // This also zeroes y and z of the hidden list.
                     listToChange.localPosition = (new Vector3(hideListPosX, 0, 0));
 
-                    float m_newPos_0 = (0);
                     // Scrolls the board back to the top before the new list enters.
                     transform.position = new Vector3(transform.position.x,
-                        m_newPos_0, transform.position.z);
+                        0, transform.position.z);
 
                     enterAnotherList = true;
                 }
@@ -367,8 +361,7 @@ public class RankingList : MonoBehaviour
                 // Start.
                 if (selectedList.localPosition.x < 0.1f)
                 {
-                    float m_newPos_1 = (0);
-                    selectedList.localPosition = new Vector3(m_newPos_1,
+                    selectedList.localPosition = new Vector3(0,
                         selectedList.localPosition.y, selectedList.localPosition.z);
 
                     enterAnotherList = false;
@@ -465,9 +458,8 @@ public class RankingList : MonoBehaviour
                 if (this.strHitPoint != hit.point.y &&
                     hit.transform.name == "RankingList")
                 {
-                    float m_newPos_2 = (transform.position.y + (hit.point.y - strHitPoint));
                     transform.position = new Vector3(transform.position.x,
-                        m_newPos_2, transform.position.z);
+                        transform.position.y + (hit.point.y - strHitPoint), transform.position.z);
 
                     this.listVelocity.y = this.listVelocity.y + (hit.point.y - strHitPoint)
                         * boosterVelocity;
@@ -519,17 +511,15 @@ public class RankingList : MonoBehaviour
         if ((transform.position.y < this.LimiteMinY) &&
              (GetComponent<Collider>().enabled == true))
         {
-            float m_newPos_3 = (this.LimiteMinY);
             transform.position = new Vector3(transform.position.x,
-                m_newPos_3, transform.position.z);
+                this.LimiteMinY, transform.position.z);
         }
 
         if ((transform.position.y > this.LimiteMaxY) &&
              (GetComponent<Collider>().enabled == true))
         {
-            float m_newPos_4 = (this.LimiteMaxY);
             transform.position = new Vector3(transform.position.x,
-                m_newPos_4, transform.position.z);
+                this.LimiteMaxY, transform.position.z);
         }
     }
 }

@@ -30,15 +30,13 @@ public class buttonSwitchSlide : MonoBehaviour
         optionScr.Activate(transform.name);
 
         // MUDANDO A IMAGEM
-        float currImage = 0.5f;
         // The active image uses vertical texture offset 0.5 and the inactive one uses 0. Both
         // images must sit at those offsets in the texture.
         renderer.material.mainTextureOffset = new Vector2(
-            renderer.material.mainTextureOffset.x, currImage);
+            renderer.material.mainTextureOffset.x, 0.5f);
 
         // MUDANDO A POSICAO
-        float m_newPos = positionActive;
-        Switch.localPosition = new Vector3(m_newPos,
+        Switch.localPosition = new Vector3(positionActive,
             Switch.localPosition.y, Switch.localPosition.z);
     }
 
@@ -48,14 +46,12 @@ public class buttonSwitchSlide : MonoBehaviour
         optionScr.Deactivate(transform.name);
 
         // MUDANDO A IMAGEM
-        float currImage = 0;
         renderer.material.mainTextureOffset = new Vector2(
-            renderer.material.mainTextureOffset.x, currImage);
+            renderer.material.mainTextureOffset.x, 0);
 
         // MUDANDO A POSICAO
-        float m_newPos = (positionDesactive);
-        Switch.localPosition = (new Vector3(m_newPos,
-            Switch.localPosition.y, Switch.localPosition.z));
+        Switch.localPosition = new Vector3(positionDesactive,
+            Switch.localPosition.y, Switch.localPosition.z);
     }
 
     // POPULANDO 
@@ -114,18 +110,16 @@ public class buttonSwitchSlide : MonoBehaviour
                 // CASO ESTEJA FORA DOS LIMITES
                 if (Switch.localPosition.x > positionActive)
                 {
-                    float m_newPos = (positionActive);
-                    Switch.localPosition = (new Vector3(m_newPos,
-                        Switch.localPosition.y, Switch.localPosition.z));
+                    Switch.localPosition = new Vector3(positionActive,
+                        Switch.localPosition.y, Switch.localPosition.z);
                 }
 
                 // The clamps assume positionDesactive < 0 < positionActive, since the side of zero
                 // decides the state.
                 if (Switch.localPosition.x < positionDesactive)
                 {
-                    float m_newPos = (positionDesactive);
-                    Switch.localPosition = (new Vector3(m_newPos,
-                        Switch.localPosition.y, Switch.localPosition.z));
+                    Switch.localPosition = new Vector3(positionDesactive,
+                        Switch.localPosition.y, Switch.localPosition.z);
                 }
             }
         }
@@ -140,17 +134,15 @@ public class buttonSwitchSlide : MonoBehaviour
                 // counts as off.
                 if (Switch.localPosition.x > 0)
                 {
-                    float m_newPos = (positionActive);
-                    Switch.localPosition = (new Vector3(m_newPos,
-                        Switch.localPosition.y, Switch.localPosition.z));
+                    Switch.localPosition = new Vector3(positionActive,
+                        Switch.localPosition.y, Switch.localPosition.z);
 
                     Active();
                 }
                 else
                 {
-                    float m_newPos = (positionDesactive);
-                    Switch.localPosition = (new Vector3(m_newPos,
-                        Switch.localPosition.y, Switch.localPosition.z));
+                    Switch.localPosition = new Vector3(positionDesactive,
+                        Switch.localPosition.y, Switch.localPosition.z);
 
                     Desactive();
                 }
@@ -168,17 +160,15 @@ public class buttonSwitchSlide : MonoBehaviour
                     // 0 turns it off.
                     if (startButtonX < 0)
                     {
-                        float m_newPos = (positionActive);
-                        Switch.localPosition = (new Vector3(m_newPos,
-                            Switch.localPosition.y, Switch.localPosition.z));
+                        Switch.localPosition = new Vector3(positionActive,
+                            Switch.localPosition.y, Switch.localPosition.z);
 
                         Active();
                     }
                     else
                     {
-                        float m_newPos = (positionDesactive);
-                        Switch.localPosition = (new Vector3(m_newPos,
-                            Switch.localPosition.y, Switch.localPosition.z));
+                        Switch.localPosition = new Vector3(positionDesactive,
+                            Switch.localPosition.y, Switch.localPosition.z);
 
                         Desactive();
                     }
@@ -186,8 +176,8 @@ public class buttonSwitchSlide : MonoBehaviour
                 // Released off the switch: the knob goes back to where the press found it.
                 else
                 {
-                    Switch.localPosition = (new Vector3(startButtonX,
-                        Switch.localPosition.y, Switch.localPosition.z));
+                    Switch.localPosition = new Vector3(startButtonX,
+                        Switch.localPosition.y, Switch.localPosition.z);
                 }
             }
         }
