@@ -154,7 +154,7 @@ public class RankingList : MonoBehaviour
             for (int m = oldMasks.childCount - 1; m >= 0; m--)
                 Destroy(oldMasks.GetChild(m).gameObject);
 
-            if (i < ((int) player.Length))
+            if (i < player.Length)
             {
                 // Empty fields keep their places, so an empty name or device id stays in its slot.
                 // Fewer than three fields throws.

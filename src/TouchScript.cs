@@ -492,7 +492,6 @@ public class TouchScript : MonoBehaviour
 	public virtual void ListenMenu()
 	{
 		RaycastHit hitInfo;
-		hitInfo = default(RaycastHit);
 		Ray ray = guiCam.ScreenPointToRay(touchHandler.lastPos);
 		if ( Physics.Raycast(ray, out hitInfo, 50f) )
 		{
@@ -975,7 +974,7 @@ public class TouchScript : MonoBehaviour
 		if ( holdBall && followBall != null )
 		{
 			float distance = Vector3.Distance(followBall.position, ball.position);
-			float holdRange = default(float);
+			float holdRange;
 			if ( pose == "onBack" )
 			{
 				holdRange = 0.25f;
@@ -1056,19 +1055,19 @@ public class TouchScript : MonoBehaviour
 			int torqueSide = UnityEngine.Random.Range(0, 4);
 			if ( torqueSide == 0 )
 			{
-				ball.rigidbody.AddTorque( -Vector3.forward * ( force / (float)torqueDivider ), ForceMode.VelocityChange);
+				ball.rigidbody.AddTorque( -Vector3.forward * ( force / torqueDivider ), ForceMode.VelocityChange);
 			}
 			else if ( torqueSide == 1 )
 			{
 				// This torque branch uses Impulse, so the ball's inertia scales its spin, unlike
 				// the other two branches.
-				ball.rigidbody.AddTorque( Vector3.up * ( force / (float)torqueDivider ), ForceMode.Impulse);
+				ball.rigidbody.AddTorque( Vector3.up * ( force / torqueDivider ), ForceMode.Impulse);
 			}
 			else
 			{
-				ball.rigidbody.AddTorque( Vector3.forward * ( force / (float)torqueDivider ), ForceMode.VelocityChange);
+				ball.rigidbody.AddTorque( Vector3.forward * ( force / torqueDivider ), ForceMode.VelocityChange);
 			}
-			float lateralForce = default(float);
+			float lateralForce;
 			if ( lateralMove == "r" )
 			{
 				if ( torqueSide > 1 || tutorialMode )
@@ -1404,7 +1403,7 @@ public class TouchScript : MonoBehaviour
 					{
 						randSide = -3;
 					}
-					ball.rigidbody.AddForce(Vector3.right / (float)randSide, ForceMode.VelocityChange);
+					ball.rigidbody.AddForce(Vector3.right / randSide, ForceMode.VelocityChange);
 					ball.rigidbody.AddForce(Vector3.up * force, ForceMode.VelocityChange);
 					point2Add = ptHoldFoot;
 					AddScore();

@@ -259,12 +259,11 @@ public class Tutorial : MonoBehaviour{
 			
 			released=true;
 			
-			RaycastHit hit=new RaycastHit();
+			RaycastHit hit;
 			Ray ray=guiCam.ScreenPointToRay(touchHandler.lastPos);
 			string newMoves=null;
 			if(Physics.Raycast(ray,out hit,50)){
-				string hitName=string.Empty;
-				hitName=hit.transform.name;
+				string hitName=hit.transform.name;
 				print("BTclicado>"+hitName);
 				if(hitName=="btCrossK"){
 				}
@@ -487,7 +486,6 @@ public class Tutorial : MonoBehaviour{
 		
 		if(swipe!="none"){
 			
-			Vector3 fr=touchImg.transform.localPosition;
 			// A factor of 40 makes the swipe hint almost snap to its target within a few frames.
 			float ft=40; 
 			if(swipe=="left")
