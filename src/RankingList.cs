@@ -128,12 +128,12 @@ public class RankingList : MonoBehaviour
 
             // The response is expected to hold three "####" sections, in the order week, month,
             // all-time. An empty section keeps its place and blanks its list.
-            string[] roomNames = web.text.Split(new string[] { "####" }, System.StringSplitOptions.None);
+            string[] sections = web.text.Split(new string[] { "####" }, System.StringSplitOptions.None);
 
             // Players are separated by "||||". Each player is "name----score----deviceID".
-            string[] weekPlayers = roomNames[0].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
-            string[] monthPlayers = roomNames[1].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
-            string[] allTimePlayers = roomNames[2].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] weekPlayers = sections[0].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] monthPlayers = sections[1].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
+            string[] allTimePlayers = sections[2].Split(new string[] { "||||" }, System.StringSplitOptions.RemoveEmptyEntries);
 
             LoopInputNames(allTimePlayers, allTimeName, allTimeScore);
             LoopInputNames(monthPlayers, monthName, monthScore);
@@ -230,68 +230,68 @@ public class RankingList : MonoBehaviour
             // ALLTIME
 
             // NUMERO
-            GameObject numberGO = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
+            GameObject allTimeNumberGO = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
             // Rows are spawned at the current FirstLinePos, which drops by TextSpaceY each pass.
             // For example, FirstLinePos 2 with TextSpaceY 0.5 gives rows at 2, 1.5 and 1.
-            numberGO.transform.parent = allTimeNumbers.transform; 
-            numberGO.transform.localPosition = new Vector3(0, FirstLinePos, 0);
-            this.allTimeNumber[i] = (TextMesh)numberGO.GetComponent("TextMesh");
+            allTimeNumberGO.transform.parent = allTimeNumbers.transform; 
+            allTimeNumberGO.transform.localPosition = new Vector3(0, FirstLinePos, 0);
+            this.allTimeNumber[i] = (TextMesh)allTimeNumberGO.GetComponent("TextMesh");
             // The rank shown is the 1-based slot index, not a value from the server.
             this.allTimeNumber[i].text = "" + (i + 1);
 
             // NOME
-            GameObject nameGO = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
-            nameGO.transform.parent = allTimeNames.transform;
-            nameGO.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
-            this.allTimeName[i] = (TextMesh)nameGO.GetComponent("TextMesh");
+            GameObject allTimeNameGO = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
+            allTimeNameGO.transform.parent = allTimeNames.transform;
+            allTimeNameGO.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
+            this.allTimeName[i] = (TextMesh)allTimeNameGO.GetComponent("TextMesh");
 
             // SCORE
-            GameObject scoreGO = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
-            scoreGO.transform.parent = allTimeScores.transform;
-            scoreGO.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
-            this.allTimeScore[i] = (TextMesh)scoreGO.GetComponent("TextMesh");
+            GameObject allTimeScoreGO = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
+            allTimeScoreGO.transform.parent = allTimeScores.transform;
+            allTimeScoreGO.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
+            this.allTimeScore[i] = (TextMesh)allTimeScoreGO.GetComponent("TextMesh");
 
             // MONTHLY
 
             // NUMERO
-            GameObject numberGO_0 = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
-            numberGO_0.transform.parent = monthNumbers.transform;
-            numberGO_0.transform.localPosition = new Vector3(0, FirstLinePos, 0);
-            this.monthNumber[i] = (TextMesh)numberGO_0.GetComponent("TextMesh");
+            GameObject monthNumberGO = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
+            monthNumberGO.transform.parent = monthNumbers.transform;
+            monthNumberGO.transform.localPosition = new Vector3(0, FirstLinePos, 0);
+            this.monthNumber[i] = (TextMesh)monthNumberGO.GetComponent("TextMesh");
             this.monthNumber[i].text = "" + (i + 1);
 
             // NOME
-            GameObject nameGO_0 = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
-            nameGO_0.transform.parent = monthNames.transform;
-            nameGO_0.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
-            this.monthName[i] = (TextMesh)nameGO_0.GetComponent("TextMesh");
+            GameObject monthNameGO = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
+            monthNameGO.transform.parent = monthNames.transform;
+            monthNameGO.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
+            this.monthName[i] = (TextMesh)monthNameGO.GetComponent("TextMesh");
 
             // SCORE
-            GameObject scoreGO_0 = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
-            scoreGO_0.transform.parent = monthScores.transform;
-            scoreGO_0.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
-            this.monthScore[i] = (TextMesh)scoreGO_0.GetComponent("TextMesh");
+            GameObject monthScoreGO = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
+            monthScoreGO.transform.parent = monthScores.transform;
+            monthScoreGO.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
+            this.monthScore[i] = (TextMesh)monthScoreGO.GetComponent("TextMesh");
 
             // WEEKLY
 
             // NUMERO
-            GameObject numberGO_1 = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
-            numberGO_1.transform.parent = weekNumbers.transform;
-            numberGO_1.transform.localPosition = new Vector3(0, FirstLinePos, 0);
-            this.weekNumber[i] = (TextMesh)numberGO_1.GetComponent("TextMesh");
+            GameObject weekNumberGO = (GameObject)GameObject.Instantiate(numberPrefab, Vector3.zero, Quaternion.identity);
+            weekNumberGO.transform.parent = weekNumbers.transform;
+            weekNumberGO.transform.localPosition = new Vector3(0, FirstLinePos, 0);
+            this.weekNumber[i] = (TextMesh)weekNumberGO.GetComponent("TextMesh");
             this.weekNumber[i].text = "" + (i + 1);
 
             // NOME
-            GameObject nameGO_1 = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
-            nameGO_1.transform.parent = weekNames.transform;
-            nameGO_1.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
-            this.weekName[i] = (TextMesh)nameGO_1.GetComponent("TextMesh");
+            GameObject weekNameGO = (GameObject)GameObject.Instantiate(namePrefab, Vector3.zero, Quaternion.identity);
+            weekNameGO.transform.parent = weekNames.transform;
+            weekNameGO.transform.localPosition = new Vector3(NameSpaceX, FirstLinePos, 0);
+            this.weekName[i] = (TextMesh)weekNameGO.GetComponent("TextMesh");
 
             // SCORE
-            GameObject scoreGO_1 = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
-            scoreGO_1.transform.parent = weekScores.transform;
-            scoreGO_1.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
-            this.weekScore[i] = (TextMesh)scoreGO_1.GetComponent("TextMesh");
+            GameObject weekScoreGO = (GameObject)GameObject.Instantiate(scorePrefab, Vector3.zero, Quaternion.identity);
+            weekScoreGO.transform.parent = weekScores.transform;
+            weekScoreGO.transform.localPosition = new Vector3(ScoreSpaceX, FirstLinePos, 0);
+            this.weekScore[i] = (TextMesh)weekScoreGO.GetComponent("TextMesh");
 
             // This changes the serialized field itself, so the layout is built only once per
             // Start.

@@ -153,7 +153,7 @@ public class TouchScript : MonoBehaviour
 		float py = ball.localPosition.y;
 		if ( !autoKick )
 		{
-			StartCoroutine_Auto( DoSomething("kickUpR") );
+			StartCoroutine_Auto( DoMove("kickUpR") );
 			autoKick = true;
 			yield return ( new WaitForSeconds(0.4f) );
 			canDoAuto = true;
@@ -184,34 +184,34 @@ public class TouchScript : MonoBehaviour
 			{
 				if ( sortMove == "bot" && py < -12.6f )
 				{
-					StartCoroutine_Auto( DoSomething("kickUpR") );
+					StartCoroutine_Auto( DoMove("kickUpR") );
 				}
 				else if ( sortMove == "mid" && py < -12f )
 				{
-					StartCoroutine_Auto( DoSomething("kickUpR") );
+					StartCoroutine_Auto( DoMove("kickUpR") );
 				}
 			}
 			else if ( px >= 1.4f && px < 1.5f || px < 1.4f && px > 1.32f )
 			{
 				if ( sortMove == "bot" && py < -12.6f )
 				{
-					StartCoroutine_Auto( DoSomething("kickUpL") );
+					StartCoroutine_Auto( DoMove("kickUpL") );
 				}
 				else if ( sortMove == "mid" && py < -12f )
 				{
-					StartCoroutine_Auto( DoSomething("kickUpL") );
+					StartCoroutine_Auto( DoMove("kickUpL") );
 				}
 			}
 			else if ( px < 1.1f )
 			{
 				if ( py < -12f )
 				{
-					StartCoroutine_Auto( DoSomething("kickR") );
+					StartCoroutine_Auto( DoMove("kickR") );
 				}
 			}
 			else if ( px > 1.46f && py < -12f )
 			{
-				StartCoroutine_Auto( DoSomething("kickL") );
+				StartCoroutine_Auto( DoMove("kickL") );
 			}
 		}
 	}
@@ -905,7 +905,7 @@ public class TouchScript : MonoBehaviour
 		// recorded press does nothing.
 		if ( !String.IsNullOrEmpty(move) && press2Action )
 		{
-			StartCoroutine_Auto( DoSomething(move) );
+			StartCoroutine_Auto( DoMove(move) );
 		}
 	}
 
@@ -1176,7 +1176,7 @@ public class TouchScript : MonoBehaviour
 		anim.SetInteger("State", 0);
 	}
 
-	public virtual IEnumerator DoSomething(string move)
+	public virtual IEnumerator DoMove(string move)
 	{
 		// The same move cannot be restarted while it is still playing, except in the tutorial,
 		// where tutScr.canMove decides.

@@ -16,7 +16,7 @@ public class buttonSwitchSlide : MonoBehaviour
     private Ray ray;
     private RaycastHit hit;
 
-    private bool isActive = false;
+    private bool crossedMiddle = false;
     private float startButtonX;
 
     // OPTIONS SCRIPT
@@ -81,7 +81,7 @@ public class buttonSwitchSlide : MonoBehaviour
             this.startButtonX = Switch.localPosition.x;
             // Reset on every press. It becomes true only once the knob has crossed local x = 0
             // during this press.
-            this.isActive = false;
+            this.crossedMiddle = false;
         }
 
         // CASO ESTEJA PRESSIONANDO O BOTAO
@@ -105,7 +105,7 @@ public class buttonSwitchSlide : MonoBehaviour
                     (startButtonX < 0 && Switch.localPosition.x > 0)
                     ||
                     (startButtonX > 0 && Switch.localPosition.x < 0))
-                    this.isActive = true;
+                    this.crossedMiddle = true;
 
                 // CASO ESTEJA FORA DOS LIMITES
                 if (Switch.localPosition.x > positionActive)
@@ -128,7 +128,7 @@ public class buttonSwitchSlide : MonoBehaviour
         if (Input.GetButtonUp("Fire1"))
         {
             // MOVENDO COMO UM DRAG AND DROP
-            if (this.isActive)
+            if (this.crossedMiddle)
             {
                 // After a drag, the side of zero where the knob ends decides the state. Exactly 0
                 // counts as off.

@@ -26,7 +26,7 @@ public class RuleTests : GameTest
 		Assert.Equal((state, forceAdd), (ts.anim.GetInteger("State"), Get<float>(ts, "forceAdd")));
 	}
 
-	// DoSomething: the ball's height chooses the body part; the part must meet the ball for the
+	// DoMove: the ball's height chooses the body part; the part must meet the ball for the
 	// move's points (foot, knee, shoulder, head 1, side kick 2, crossed kick 3; crossed low below
 	// the knee marker).
 	[Theory]
@@ -37,7 +37,7 @@ public class RuleTests : GameTest
 	[InlineData(0.15f, 300, 100, "hitFootR", 7, 2)]
 	[InlineData(0.15f, 100, 300, "hitFootR", 22, 3)]
 	[InlineData(0.9f, 100, 300, "hitFootR", 18, 0)]
-	public void DoSomething_HeightChoosesBodyPartAndPoints(float y, float x1, float x2, string part, int state, int points)
+	public void DoMove_HeightChoosesBodyPartAndPoints(float y, float x1, float x2, string part, int state, int points)
 	{
 		Start();
 		PlayHolding(y);
